@@ -750,13 +750,12 @@ namespace ImageToPdf {
 				// below.
 				iTextSharp.text.pdf.BaseFont baseFont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\Fonts\\simsun.ttc,1" ,"Identity-H",false);  
 				iTextSharp.text.Font f = new iTextSharp.text.Font(baseFont, 16, iTextSharp.text.Font.BOLD, new iTextSharp.text.Color(0, 0, 0));  
-				// A portrait image is scaled to fit A4, which may also enlarge a small image; a
-				// landscape image keeps its own size, because ScaleToFit with its own width and
-				// height leaves it as it is.
+				// The image is scaled to fit the A4 page, portrait or rotated, which may also
+				// enlarge a small image.
 				if(portrait)
 					image.ScaleToFit(iTextSharp.text.PageSize.A4.Width, iTextSharp.text.PageSize.A4.Height);
 				else
-					image.ScaleToFit(image.Width, image.Height);
+					image.ScaleToFit(iTextSharp.text.PageSize.A4.Height, iTextSharp.text.PageSize.A4.Width);
 				image.Alignment= iTextSharp.text.Image.ALIGN_MIDDLE | iTextSharp.text.Image.TEXTWRAP;
 				document.Add(image);
 				document.Close();
