@@ -26,8 +26,7 @@ namespace KLImageToPdf.Tests
 				// The file dialog takes quoted full names in its File name box, then its Open button.
 				Ui.Answer(dialog =>
 				{
-					object owner = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-					ComboBox name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+					ComboBox name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ui.Owner(dialog));
 					name.Text = "\"" + jpg + "\" \"" + png + "\" \"" + text + "\"";
 					dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
 				}, () => Ui.DoubleClick(Ui.Get<TextBox>(form, "txtselect")));

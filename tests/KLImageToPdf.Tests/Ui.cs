@@ -83,11 +83,15 @@ namespace KLImageToPdf.Tests
 			return seen;
 		}
 
-		// The folder browser's form holds its dialog in a field named owner.
+		// A common dialog's form holds the dialog in a field named owner.
+		public static CommonDialog Owner(Form dialog)
+		{
+			return (CommonDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+		}
+
 		public static void PickFolder(Form dialog, string folder)
 		{
-			FolderBrowserDialog browser = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-			browser.SelectedPath = folder;
+			((FolderBrowserDialog)Owner(dialog)).SelectedPath = folder;
 			dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
 		}
 
