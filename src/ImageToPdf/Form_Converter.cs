@@ -404,9 +404,7 @@ namespace ImageToPdf {
 						{
 							txtselect.Text = System.IO.Path.GetDirectoryName(fileDialog.FileNames[i].ToString());
 							string strext = System.IO.Path.GetExtension(fileDialog.FileNames[i].ToString()).ToUpper();
-							// Contains rather than equality, so an extension such as ".JPGX" also
-							// passes. The TIFF test is covered by TIF.
-							if(strext.Contains("BMP")||strext.Contains("JPG")||strext.Contains("GIF")||strext.Contains("PNG")||strext.Contains("TIF")||strext.Contains("TIFF"))
+							if(strext==".BMP"||strext==".JPG"||strext==".GIF"||strext==".PNG"||strext==".TIF"||strext==".TIFF")
 							{
 								count = count+1;
 								listBox1.Items.Add(fileDialog.FileNames[i].ToString());
@@ -432,7 +430,7 @@ namespace ImageToPdf {
 					{
 						FileInfo fifilter = fil[i];
 						string strext = System.IO.Path.GetExtension(fifilter.FullName).ToUpper();
-						if(strext.Contains("BMP")||strext.Contains("JPG")||strext.Contains("GIF")||strext.Contains("PNG")||strext.Contains("TIF")||strext.Contains("TIFF"))
+						if(strext==".BMP"||strext==".JPG"||strext==".GIF"||strext==".PNG"||strext==".TIF"||strext==".TIFF")
 						{
 							count = count+1;
 							listBox1.Items.Add(fifilter.FullName);
@@ -516,6 +514,8 @@ namespace ImageToPdf {
 						record_percentage = 0;
 						string[] str_all_list;
 						str_all_list = new string[listBox1.Items.Count];
+						bool[] failed = new bool[listBox1.Items.Count];
+						System.Collections.Generic.HashSet<string> dest_files = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
 						for(int i=0;i<listBox1.Items.Count;i++)
 						{
 							str_all_list[i]=listBox1.Items[i].ToString();
@@ -527,9 +527,6 @@ namespace ImageToPdf {
 							{
 								//	"选择文件路径+文件名.pdf"
 								string filename = Path.GetFileName(srcFile);
-								// The PDF keeps the image's base name; two images with the same
-								// base name and different extensions map to the same PDF, and the
-								// later one overwrites the earlier.
 								string allpath = str_txt_store_path + "\\" + filename.ToString() ;
 								string extension_filename = Path.GetExtension(allpath);
 								string strfileonly = allpath.Substring(0,allpath.Length-extension_filename.Length);
@@ -544,9 +541,16 @@ namespace ImageToPdf {
 								string strfileonly = srcFile.Substring(0,srcFile.Length-extension_filename.Length);
 								strdest_file = strfileonly + ".pdf";
 							}
+							// An image whose base name an earlier one took keeps its extension in
+							// the PDF's name, so it does not overwrite that PDF.
+							if(!dest_files.Add(strdest_file))
+							{
+								strdest_file = Path.ChangeExtension(strdest_file,Path.GetExtension(srcFile) + ".pdf");
+								dest_files.Add(strdest_file);
+							}
 							destFile = strdest_file.ToString();
 							if(cbone_adaptive.Checked)
-								ExportDataIntoPDF(destFile,srcFile);
+								failed[i] = !ExportDataIntoPDF(destFile,srcFile);
 							else
 								conversion_pdf(srcFile,destFile);
 							// Integer division: with 3 files each step adds 100/3 = 33, reaching
@@ -565,10 +569,12 @@ namespace ImageToPdf {
 						}
 
 						// Deletion runs only after every file has been converted and the user
-						// answers No; SetAttributes clears read-only so Delete does not fail on
-						// such files.
+						// answers No, and keeps an image whose PDF failed; SetAttributes clears
+						// read-only so Delete does not fail on such files.
 						for(int i=0;i<listBox1.Items.Count;i++)
 						{
+							if(failed[i])
+								continue;
 							string filename = listBox1.Items[i].ToString();
 							System.IO.File.SetAttributes(filename,System.IO.FileAttributes.Normal);
 							System.IO.File.Delete(filename);
@@ -707,11 +713,12 @@ namespace ImageToPdf {
 		#region 转新PDF文档（用语言转换PDF）
 		/// <summary>
 		/// Despite the names, pathName is the PDF being written and str_dest_path is the source
-		/// image. Errors are shown in a message box instead of being thrown, so the batch loop
-		/// carries on with the next file.
+		/// image. Errors are shown in a message box instead of being thrown and false is returned,
+		/// so the batch loop carries on with the next file.
 		/// </summary>
-		public void ExportDataIntoPDF(string pathName,string str_dest_path)
+		public bool ExportDataIntoPDF(string pathName,string str_dest_path)
 		{
+			FileStream pdfstream = null;
 			try
 			{
 				if(System.IO.File.Exists(pathName))
@@ -741,14 +748,18 @@ namespace ImageToPdf {
 				}
 
 				// FileMode.CreateNew throws if the file exists, which is why any existing PDF is
-				// deleted first; the stream is handed to the writer and closed when the document
-				// closes.
-				iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(pathName, FileMode.CreateNew));
+				// deleted first; the stream is handed to the writer, which leaves it open, and is
+				// closed below.
+				pdfstream = new FileStream(pathName, FileMode.CreateNew);
+				iTextSharp.text.pdf.PdfWriter.GetInstance(document, pdfstream);
 				document.Open();
-				// The font is built and never used; CreateFont still needs the font file at that
-				// path, and a failure here aborts the conversion and is reported by the catch
-				// below.
-				iTextSharp.text.pdf.BaseFont baseFont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\Fonts\\simsun.ttc,1" ,"Identity-H",false);  
+				// The font is built and never used; where the font file is missing, a built-in
+				// font stands in so that the conversion does not fail on it.
+				iTextSharp.text.pdf.BaseFont baseFont;
+				if(System.IO.File.Exists("C:\\WINDOWS\\Fonts\\simsun.ttc"))
+					baseFont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\Fonts\\simsun.ttc,1" ,"Identity-H",false);  
+				else
+					baseFont = iTextSharp.text.pdf.BaseFont.CreateFont(iTextSharp.text.pdf.BaseFont.HELVETICA, iTextSharp.text.pdf.BaseFont.WINANSI, false);
 				iTextSharp.text.Font f = new iTextSharp.text.Font(baseFont, 16, iTextSharp.text.Font.BOLD, new iTextSharp.text.Color(0, 0, 0));  
 				// The image is scaled to fit the A4 page, portrait or rotated, which may also
 				// enlarge a small image.
@@ -759,10 +770,17 @@ namespace ImageToPdf {
 				image.Alignment= iTextSharp.text.Image.ALIGN_MIDDLE | iTextSharp.text.Image.TEXTWRAP;
 				document.Add(image);
 				document.Close();
+				return true;
 			}
 			catch(Exception ex)
 			{
 				System.Windows.Forms.MessageBox.Show(ex.ToString());
+				return false;
+			}
+			finally
+			{
+				if(pdfstream!=null)
+					pdfstream.Close();
 			}
 		}
 		#endregion

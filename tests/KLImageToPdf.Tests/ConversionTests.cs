@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using iTextSharp.text.pdf;
@@ -28,9 +30,10 @@ namespace KLImageToPdf.Tests
 			string store = Ui.Folder();
 			string jpg = Ui.Image(images, "a.jpg", 40, 30, ImageFormat.Jpeg);
 			string png = Ui.Image(images, "b.png", 30, 40, ImageFormat.Png);
+			string sameName = Ui.Image(images, "a.png", 30, 40, ImageFormat.Png);
 			using (Form form = Ui.Open())
 			{
-				List(form, images, jpg, png);
+				List(form, images, jpg, png, sameName);
 				Ui.Get<TextBox>(form, "txt_store_path").Text = store;
 
 				Assert.Equal(new[] { "系统提示: 转换成功，是否保留原有文件？" }, Convert(form, DialogResult.Yes));
@@ -38,8 +41,9 @@ namespace KLImageToPdf.Tests
 				Assert.Equal("转换进度：100%", Ui.Text(form, "toolStripStatusLabel4"));
 				Assert.Equal(1, new PdfReader(Path.Combine(store, "a.pdf")).NumberOfPages);
 				Assert.Equal(1, new PdfReader(Path.Combine(store, "b.pdf")).NumberOfPages);
-				Assert.True(File.Exists(jpg) && File.Exists(png));
-				Assert.Equal(2, Ui.Get<ListBox>(form, "listBox1").Items.Count);
+				Assert.Equal(1, new PdfReader(Path.Combine(store, "a.png.pdf")).NumberOfPages);
+				Assert.True(File.Exists(jpg) && File.Exists(png) && File.Exists(sameName));
+				Assert.Equal(3, Ui.Get<ListBox>(form, "listBox1").Items.Count);
 			}
 		}
 
@@ -68,6 +72,42 @@ namespace KLImageToPdf.Tests
 				Match drawn = Regex.Match(System.Text.Encoding.ASCII.GetString(landscape.GetPageContent(1)), @"([\d.]+) 0 0 [\d.]+ -?[\d.]+ -?[\d.]+ cm");
 				Assert.True(drawn.Success);
 				Assert.InRange(float.Parse(drawn.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), page.Width - 1, page.Width);
+			}
+		}
+
+		[Fact]
+		public void AdaptiveWithoutTheFontConvertsAndKeepsAnImageThatFailed()
+		{
+			string images = Ui.Folder();
+			string jpg = Ui.Image(images, "a.jpg", 40, 30, ImageFormat.Jpeg);
+			string bad = Path.Combine(images, "bad.jpg");
+			File.WriteAllText(bad, "not an image");
+			string start = Environment.CurrentDirectory;
+			// The font's links lie in the test's own folder only, and iTextSharp keeps a font it
+			// has read in a cache.
+			Environment.CurrentDirectory = images;
+			object cache = typeof(BaseFont).GetField("FontCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			cache.GetType().GetMethod("Clear").Invoke(cache, null);
+			try
+			{
+				using (Form form = Ui.Open())
+				{
+					List(form, images, jpg, bad);
+					Ui.Click(Ui.Get<CheckBox>(form, "cbone_adaptive"));
+					Ui.Click(Ui.Get<CheckBox>(form, "cb_store_path"));
+
+					List<string> seen = Convert(form, DialogResult.No);
+
+					Assert.Equal(2, seen.Count);
+					Assert.Contains("bad.jpg is not a recognized image format", seen[0]);
+					Assert.Equal(1, new PdfReader(Path.Combine(images, "a.pdf")).NumberOfPages);
+					Assert.False(File.Exists(jpg));
+					Assert.True(File.Exists(bad));
+				}
+			}
+			finally
+			{
+				Environment.CurrentDirectory = start;
 			}
 		}
 
