@@ -23,12 +23,16 @@ namespace KLImageToPdf.Tests
 			File.WriteAllText(text, "");
 			using (Form form = Ui.Open())
 			{
-				// The file dialog takes quoted full names in its File name box, then its Open button.
+				// The file dialog goes to a folder typed in its File name box, then takes quoted
+				// names there, each through its Open button.
 				Ui.Answer(dialog =>
 				{
 					ComboBox name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ui.Owner(dialog));
-					name.Text = "\"" + jpg + "\" \"" + png + "\" \"" + text + "\"";
-					dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+					Button open = dialog.Controls.OfType<Button>().First(b => b.Text == "Open");
+					name.Text = images;
+					open.PerformClick();
+					name.Text = "\"a.jpg\" \"b.png\" \"notes.txt\"";
+					open.PerformClick();
 				}, () => Ui.DoubleClick(Ui.Get<TextBox>(form, "txtselect")));
 
 				Assert.Equal(new[] { jpg, png }, Ui.Get<ListBox>(form, "listBox1").Items.Cast<string>());
