@@ -620,13 +620,13 @@ namespace ImageToPdf {
 		{
 			try
 			{
-				string str_dest_path = (e.Argument as string[])[0];
+				string str_srcfile = (e.Argument as string[])[0];
 				string destPdfFile = (e.Argument as string[])[1];
 
 				PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
 				document.Pages.Add(new PdfSharp.Pdf.PdfPage());
 				PdfSharp.Drawing.XGraphics xgraphics = PdfSharp.Drawing.XGraphics.FromPdfPage(document.Pages[0]);
-				PdfSharp.Drawing.XImage IMG = PdfSharp.Drawing.XImage.FromFile(str_dest_path);
+				PdfSharp.Drawing.XImage IMG = PdfSharp.Drawing.XImage.FromFile(str_srcfile);
 				xgraphics.DrawImage(IMG,0,0);
 				document.Save(destPdfFile);
 				document.Close();
@@ -712,24 +712,24 @@ namespace ImageToPdf {
 
 		#region 转新PDF文档（用语言转换PDF）
 		/// <summary>
-		/// Despite the names, pathName is the PDF being written and str_dest_path is the source
-		/// image. Errors are shown in a message box instead of being thrown and false is returned,
-		/// so the batch loop carries on with the next file.
+		/// Writes the image str_srcfile onto an A4 page of the PDF str_destfile. Errors are shown in
+		/// a message box instead of being thrown and false is returned, so the batch loop carries
+		/// on with the next file.
 		/// </summary>
-		public bool ExportDataIntoPDF(string pathName,string str_dest_path)
+		public bool ExportDataIntoPDF(string str_destfile,string str_srcfile)
 		{
 			FileStream pdfstream = null;
 			try
 			{
-				if(System.IO.File.Exists(pathName))
+				if(System.IO.File.Exists(str_destfile))
 				{
-					FileInfo fileinfor = new FileInfo(pathName);
+					FileInfo fileinfor = new FileInfo(str_destfile);
 					if(fileinfor.Attributes.ToString().IndexOf("ReadOnly") != -1)
 						fileinfor.Attributes = FileAttributes.Normal;
-					System.IO.File.Delete(pathName);
+					System.IO.File.Delete(str_destfile);
 				}
 
-				iTextSharp.text.Image image =iTextSharp.text.Image.GetInstance(str_dest_path);
+				iTextSharp.text.Image image =iTextSharp.text.Image.GetInstance(str_srcfile);
 				iTextSharp.text.Document document;
 				bool portrait;
 				// Only an image wider than A4 but shorter than A4 gets a landscape page; an image
@@ -750,7 +750,7 @@ namespace ImageToPdf {
 				// FileMode.CreateNew throws if the file exists, which is why any existing PDF is
 				// deleted first; the stream is handed to the writer, which leaves it open, and is
 				// closed below.
-				pdfstream = new FileStream(pathName, FileMode.CreateNew);
+				pdfstream = new FileStream(str_destfile, FileMode.CreateNew);
 				iTextSharp.text.pdf.PdfWriter.GetInstance(document, pdfstream);
 				document.Open();
 				// The font is built and never used; where the font file is missing, a built-in
