@@ -342,7 +342,7 @@ namespace ImageToPdf {
 			this.SetDesktopLocation(form_left,form_top);
 
 			this.Text = "飞鹰Image转PDF文件生成器v1.0";
-			this.lbl_one.Text = "欢迎您使用" + this.Text.ToString() + "。  飞鹰仓库：downloads.example  作者：飞鹰  ";
+			this.lbl_one.Text = "欢迎您使用" + this.Text + "。  飞鹰仓库：downloads.example  作者：飞鹰  ";
 			this.record_seconds = 0;
 			this.txtselect.ReadOnly = true;
 			this.txt_store_path.ReadOnly = true;
@@ -352,7 +352,7 @@ namespace ImageToPdf {
 
 			timer1.Interval = 1000;
 			timer1.Start();
-			this.toolStripStatusLabel2.Text = "今天" + GetWeek().ToString() ;
+			this.toolStripStatusLabel2.Text = "今天" + GetWeek() ;
 			this.toolStripStatusLabel3.Text = "用时：" + record_seconds.ToString() + "秒";
 			this.toolStripStatusLabel4.Text = "转换进度：0%";
 			this.toolStripStatusLabel5.Text = "文件数：0";
@@ -402,13 +402,13 @@ namespace ImageToPdf {
 						txtselect.Text = "";
 						for(int i=0;i<fileDialog.FileNames.Length;i++)
 						{
-							txtselect.Text = System.IO.Path.GetDirectoryName(fileDialog.FileNames[i].ToString());
-							string strext = System.IO.Path.GetExtension(fileDialog.FileNames[i].ToString()).ToUpper();
+							txtselect.Text = System.IO.Path.GetDirectoryName(fileDialog.FileNames[i]);
+							string strext = System.IO.Path.GetExtension(fileDialog.FileNames[i]).ToUpper();
 							if(strext==".BMP"||strext==".JPG"||strext==".GIF"||strext==".PNG"||strext==".TIF"||strext==".TIFF")
 							{
 								count = count+1;
-								listBox1.Items.Add(fileDialog.FileNames[i].ToString());
-								strextensionfile = System.IO.Path.GetExtension(fileDialog.FileNames[i].ToString());
+								listBox1.Items.Add(fileDialog.FileNames[i]);
+								strextensionfile = System.IO.Path.GetExtension(fileDialog.FileNames[i]);
 							}
 						}
 						toolStripStatusLabel5.Text = "文件数：" + count ;
@@ -423,8 +423,8 @@ namespace ImageToPdf {
 				if(fbdialog.ShowDialog()==System.Windows.Forms.DialogResult.OK)
 				{
 					string strPath = fbdialog.SelectedPath;
-					txtselect.Text = strPath.ToString();
-					DirectoryInfo dir = new DirectoryInfo(strPath.ToString());
+					txtselect.Text = strPath;
+					DirectoryInfo dir = new DirectoryInfo(strPath);
 					FileInfo[] fil = dir.GetFiles();
 					for(int i=0;i<fil.Length;i++)
 					{
@@ -473,7 +473,7 @@ namespace ImageToPdf {
 			if(fbdialog.ShowDialog()==System.Windows.Forms.DialogResult.OK)
 			{
 				string strPath = fbdialog.SelectedPath;
-				txt_store_path.Text = strPath.ToString();
+				txt_store_path.Text = strPath;
 			}
 		}
 
@@ -512,22 +512,18 @@ namespace ImageToPdf {
 					{
 						toolStripStatusLabel4.Text = "转换进度：1%";
 						record_percentage = 0;
-						string[] str_all_list;
-						str_all_list = new string[listBox1.Items.Count];
 						bool[] failed = new bool[listBox1.Items.Count];
 						System.Collections.Generic.HashSet<string> dest_files = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
 						for(int i=0;i<listBox1.Items.Count;i++)
 						{
-							str_all_list[i]=listBox1.Items[i].ToString();
-
 							//处理转换文件
-							srcFile = str_all_list[i].ToString();
+							srcFile = listBox1.Items[i].ToString();
 							string strdest_file = null;
 							if(cb_store_path.Checked==false)
 							{
 								//	"选择文件路径+文件名.pdf"
 								string filename = Path.GetFileName(srcFile);
-								string allpath = str_txt_store_path + "\\" + filename.ToString() ;
+								string allpath = str_txt_store_path + "\\" + filename ;
 								string extension_filename = Path.GetExtension(allpath);
 								string strfileonly = allpath.Substring(0,allpath.Length-extension_filename.Length);
 								strdest_file = strfileonly + ".pdf";
@@ -535,7 +531,7 @@ namespace ImageToPdf {
 							else
 							{
 								//字符串替代文件扩展名
-								string extension_filename = Path.GetExtension(str_all_list[i]);
+								string extension_filename = Path.GetExtension(srcFile);
 								// Strips only the last extension, so "a.b.jpg" becomes "a.b.pdf"
 								// beside the source.
 								string strfileonly = srcFile.Substring(0,srcFile.Length-extension_filename.Length);
@@ -548,7 +544,7 @@ namespace ImageToPdf {
 								strdest_file = Path.ChangeExtension(strdest_file,Path.GetExtension(srcFile) + ".pdf");
 								dest_files.Add(strdest_file);
 							}
-							destFile = strdest_file.ToString();
+							destFile = strdest_file;
 							if(cbone_adaptive.Checked)
 								failed[i] = !ExportDataIntoPDF(destFile,srcFile);
 							else
